@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class Runner : MonoBehaviour {
+
+	public static float distanceTraveled;
+
+	void Update() 
+	{
+		distanceTraveled = transform.position.x;
+	}
+}
