@@ -40,15 +40,15 @@ public static class Scenes {
 	public static Main main;
 
 	public static void Register() {
-		Engine.scenes["TransitionScene"] = TransitionScene;
+		Engine.scenes["TransitionScene"] = Transition;
 		Engine.scenes["MainScene"] = MainScene;
 		Engine.scenes["Prototype"] = Prototype;
 	}
 
-	static void TransitionScene() {
+	static void Transition() {
 		GameObject transition = new GameObject("Transition");
 		transition.AddComponent<GooglePlayGamesServicesInit>();
-		transition.AddComponent<global::TransitionScene>();
+		transition.AddComponent<TransitionScene>();
 	}
 
 	static void MainScene() {
