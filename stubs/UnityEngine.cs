@@ -280,7 +280,7 @@ namespace UnityEngine {
 		static readonly HashSet<MonoBehaviour> started = new HashSet<MonoBehaviour>();
 		static readonly List<(MonoBehaviour owner, IEnumerator routine, float due)> routines = new List<(MonoBehaviour, IEnumerator, float)>();
 
-		internal static IEnumerable<GameObject> Live() => objects.Where(o => o.alive && o.activeSelf).ToList();
+		internal static IEnumerable<GameObject> Live() => objects.Where(o => o.alive && o.activeSelf);
 
 		internal static void Call(object target, string method) =>
 			target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
