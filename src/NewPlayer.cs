@@ -57,17 +57,17 @@ public class NewPlayer : MonoBehaviour {
 	
 	void PlayerMove() {
 		accoRotate+= RotationSpeed * Time.deltaTime ;
-		Quaternion Rot = theRightBotAxis.transform.localRotation;
+		Vector3 Rot = theRightBotAxis.transform.eulerAngles;
 		Vector3 pos = theRightBotAxis.transform.localPosition;
 		
 		if (isTouchingX) {
-			Rot.z -= 0.75f*1/transform.localScale.x*RotationSpeed * Time.deltaTime ;                                                                             
+			Rot.z -= 90f*1/transform.localScale.x*RotationSpeed * Time.deltaTime ;                                                                             
 			
 		} else {
-			Rot.z -= 0.75f * 1/transform.localScale.y*RotationSpeed*Time.deltaTime;
+			Rot.z -= 90f * 1/transform.localScale.y*RotationSpeed*Time.deltaTime;
 		}
 		pos.x -= RotationSpeed*Time.deltaTime;
-		theRightBotAxis.transform.localRotation = Rot;
+		theRightBotAxis.transform.eulerAngles = Rot;
 		theRightBotAxis.transform.localPosition = pos;
 		if (isTouchingX) {
 			if (accoRotate >= (transform.localScale).x) {
@@ -76,7 +76,7 @@ public class NewPlayer : MonoBehaviour {
 				pos += Vector3.right * (transform.localScale.x);
 				Rot.z = 0f;
 				theRightBotAxis.transform.localPosition = pos;
-				theRightBotAxis.transform.localRotation = Rot;
+				theRightBotAxis.transform.eulerAngles = Rot;
 				accoRotate = 0;
 				transform.parent = theRightBotAxis.transform;
 				isTouchingX = !isTouchingX;
@@ -88,7 +88,7 @@ public class NewPlayer : MonoBehaviour {
 				pos += Vector3.right * (transform.localScale.y);
 				Rot.z = 0f;
 				theRightBotAxis.transform.localPosition = pos;
-				theRightBotAxis.transform.localRotation = Rot;
+				theRightBotAxis.transform.eulerAngles = Rot;
 				accoRotate = 0;
 				transform.parent = theRightBotAxis.transform;
 				isTouchingX = !isTouchingX;

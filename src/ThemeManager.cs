@@ -46,7 +46,7 @@ public class ThemeManager : MonoBehaviour {
 
 
 		if (passedTime > themeLastTime) {
-			SwitchTheme((curThemeIdx + 1) % (cubesColor.Length - 1));
+			SwitchTheme((curThemeIdx + 1) % cubesColor.Length);
 		}
 	}
 }

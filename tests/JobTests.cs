@@ -146,7 +146,10 @@ public class JobTests {
 		Assert.Equal(theme.bgRightColor[first], Camera.main.backgroundColor);
 		Assert.Equal(theme.cubesColor[first], theme.runnerMat.GetColor("_Color"));
 		Frames(15);
-		Assert.Equal((first + 1) % (theme.cubesColor.Length - 1), theme.curThemeIdx);
+		Assert.Equal((first + 1) % theme.cubesColor.Length, theme.curThemeIdx);
+		theme.SwitchTheme(theme.cubesColor.Length - 2);
+		Frames(30);
+		Assert.Equal(theme.cubesColor.Length - 1, theme.curThemeIdx);
 	}
 
 	[Fact]
@@ -155,6 +158,8 @@ public class JobTests {
 		Application.LoadLevel("Prototype");
 		Frames(1);
 		Assert.Equal(Enumerable.Range(0, 12).Select(x => (float)x), Xs("Terrain(Clone)"));
+		Frames(24);
+		Assert.InRange(Scenes.cube.transform.eulerAngles.z, 314f, 316f);
 		Input.buttons[0] = true;
 		Frames(25);
 		float wide = Scenes.cube.transform.localScale.x;
