@@ -31,7 +31,6 @@ public class Player : MonoBehaviour {
 	void Shrink() {
 		RelaxEyes();
 		Vector3 game_scale = transform.localScale;
-		Vector3 game_position = transform.localPosition;
 		if( game_scale.x <= maxX) {
 			game_scale.x += ScaleSpeed * Time.deltaTime;
 			game_scale.y -= ScaleSpeed * 1f / maxX * Time.deltaTime;
@@ -64,7 +63,6 @@ public class Player : MonoBehaviour {
 	void Expand() {
 		StretchEyes ();
 		Vector3 game_scale = transform.localScale;
-		Vector3 game_position = transform.localPosition;
 		if( game_scale.x >= minX) {
 			Vector3 axis = theRightBotAxis.transform.localPosition;
 			Vector3 cubepos = transform.position;
@@ -86,7 +84,6 @@ public class Player : MonoBehaviour {
 	
 	void Shake() {
 		Vector3 game_scale = transform.localScale;
-		Vector3 game_position = transform.localPosition;
 		if (accoRotate < AnimSec) {
 			Vector3 axis = theRightBotAxis.transform.localPosition;
 			Vector3 cubepos = transform.position;
