@@ -62,8 +62,7 @@ public class SkylineLevelManager : MonoBehaviour {
 		nextPosition = startPosition;
 		for(int i = 0; i < numberOfObjects; i++) 
 		{
-			LevelBlock rb;
-			rb = new LevelBlock((Transform)Instantiate(prefab), false, this);
+			LevelBlock rb = new LevelBlock((Transform)Instantiate(prefab), false, this);
 			blockQueue.Enqueue(rb.recycle());
 			updateNextPosition(rb);
 			
@@ -79,7 +78,7 @@ public class SkylineLevelManager : MonoBehaviour {
 	public void updateLevel() {
 		Vector3 pos = runner.transform.parent.position;
 		if (pos.x > thresholds[curLevel]) {
-			curLevel = Mathf.Min (curLevel+=1, maxLevel);
+			curLevel = Mathf.Min (curLevel+1, maxLevel);
 			runner.GetComponent<Player>().ScaleSpeed = angleSpeeds[curLevel]*angleSpeedToScaleSpeedRatio;
 		}
 	}
