@@ -1,4 +1,4 @@
-// The start: it does the engine's part. It builds the game's scenes in code, as the editor's
+// Does the engine's part: builds the game's scenes in code, as the editor's
 // scene files would, registers them by name, loads the first and runs frames with a scripted tap.
 using System;
 using System.Linq;
